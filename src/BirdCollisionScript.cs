@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Pushes this bird away when it is hit by an object tagged Bomb.
+/// </summary>
+public class BirdCollisionScript : MonoBehaviour {
+    Vector3 oldVel;
+    public float explosionStrength = 10f;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+    void FixedUpdate()
+    {
+        //save this for the next frame
+       oldVel = gameObject.GetComponent<Rigidbody2D>().velocity;
+    }
+
+    void OnCollisionEnter2D(Collision2D c)
+    {
+        if (c.gameObject.tag == "Bomb")
+        {
+            Rigidbody2D rb = c.gameObject.GetComponent<Rigidbody2D>();
+            // The velocity is normalized, so the push always has magnitude explosionStrength,
+            // whatever the bomb's speed. It points opposite the bomb's motion.
+            Vector3 dir = -rb.velocity.normalized * explosionStrength;
+            gameObject.GetComponent<Rigidbody2D>().AddForce(dir);
+        }
+    }
+}
