@@ -1,11 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Pushes this bird away when it is hit by an object tagged Bomb.
+/// Pushes this bird away when it is hit by an object tagged Bomb, and counts it once into
+/// GamePlayController.instant.diedBirds.
 /// </summary>
 public class BirdCollisionScript : MonoBehaviour {
     Vector3 oldVel;
     public float explosionStrength = 10f;
+    bool isDied;
 	// Use this for initialization
 	void Start () {
 	
@@ -31,6 +33,11 @@ public class BirdCollisionScript : MonoBehaviour {
             // whatever the bomb's speed. It points opposite the bomb's motion.
             Vector3 dir = -rb.velocity.normalized * explosionStrength;
             gameObject.GetComponent<Rigidbody2D>().AddForce(dir);
+            if (!isDied)
+            {
+                isDied = true;
+                GamePlayController.instant.diedBirds++;
+            }
         }
     }
 }
