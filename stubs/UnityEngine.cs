@@ -307,8 +307,7 @@ namespace UnityEngine {
 
 		static string FilePath => Path.Combine (Application.persistentDataPath, "PlayerPrefs.txt");
 
-		// Not Unity's: what the example's prefs command prints.
-		public static IReadOnlyDictionary<string, int> saved {
+		static Dictionary<string, int> Prefs {
 			get {
 				if (loadedFrom != FilePath) {
 					loadedFrom = FilePath;
@@ -323,14 +322,16 @@ namespace UnityEngine {
 			}
 		}
 
-		public static bool HasKey (string key) => saved.ContainsKey (key);
+		// Not Unity's: what the example's prefs command prints.
+		public static IReadOnlyDictionary<string, int> saved => Prefs;
 
-		public static int GetInt (string key) => saved.TryGetValue (key, out int value) ? value : 0;
+		public static bool HasKey (string key) => Prefs.ContainsKey (key);
+
+		public static int GetInt (string key) => Prefs.TryGetValue (key, out int value) ? value : 0;
 
 		public static void SetInt (string key, int value)
 		{
-			_ = saved;
-			prefs [key] = value;
+			Prefs [key] = value;
 			Directory.CreateDirectory (Application.persistentDataPath);
 			File.WriteAllLines (FilePath, prefs.Select (p => p.Key + " " + p.Value));
 		}
