@@ -79,7 +79,7 @@ public static class Program {
 
 	static GameObject Active (string name)
 	{
-		GameObject found = Engine.liveObjects.FirstOrDefault (o => o.name == name && o.activeInHierarchy);
+		GameObject found = GameObject.Find (name);
 		if (found == null) {
 			Console.WriteLine ("no active object " + name);
 		}
