@@ -28,10 +28,9 @@ public class BirdCollisionScript : MonoBehaviour {
     {
         if (c.gameObject.tag == "Bomb")
         {
-            Rigidbody2D rb = c.gameObject.GetComponent<Rigidbody2D>();
-            // The velocity is normalized, so the push always has magnitude explosionStrength,
-            // whatever the bomb's speed. It points opposite the bomb's motion.
-            Vector3 dir = -rb.velocity.normalized * explosionStrength;
+            // The push has magnitude explosionStrength, whatever the bomb's speed, and points
+            // from the bomb to this bird, so a bomb at rest pushes too.
+            Vector3 dir = (transform.position - c.gameObject.transform.position).normalized * explosionStrength;
             gameObject.GetComponent<Rigidbody2D>().AddForce(dir);
             if (!isDied)
             {

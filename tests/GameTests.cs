@@ -265,12 +265,14 @@ public class GameTests : IDisposable {
 	{
 		PlayerPrefs.SetInt ("OpenLevel", 2);
 		ChooseLevel (2);
-		Run ("click TapToStart", "drag Ball -9 1", "hit Bird1 Bird2");
+		Run ("click TapToStart", "hit Bird1 Bird2");
 		Assert.Equal (0, GamePlayController.instant.diedBirds);
 		Run ("hit Bird1 Ball");
-		Assert.True (Get<Rigidbody2D> ("Bird1").velocity.x < 0);
+		Assert.True (Get<Rigidbody2D> ("Bird1").velocity.x > 0);
+		Run ("drag Ball -9 1", "hit Bird2 Ball");
+		Assert.True (Get<Rigidbody2D> ("Bird2").velocity.x > 0);
 		Run ("hit Ball Bird1");
-		Assert.Equal (1, GamePlayController.instant.diedBirds);
+		Assert.Equal (2, GamePlayController.instant.diedBirds);
 	}
 
 	// Job 13
