@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Pushes this bird away when it is hit by an object tagged Bomb, and counts it once into
-/// GamePlayController.instant.diedBirds.
+/// GamePlayController.instance.diedBirds.
 /// </summary>
 public class BirdCollisionScript : MonoBehaviour {
     Vector3 oldVel;
@@ -35,7 +35,7 @@ public class BirdCollisionScript : MonoBehaviour {
             if (!isDied)
             {
                 isDied = true;
-                GamePlayController.instant.diedBirds++;
+                GamePlayController.instance.diedBirds++;
             }
         }
     }

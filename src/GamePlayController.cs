@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public class GamePlayController : MonoBehaviour {
 
-	public static GamePlayController instant;
+	public static GamePlayController instance;
 	[SerializeField]
 	private
 	GameObject[] gameComponent;
@@ -52,8 +52,8 @@ public class GamePlayController : MonoBehaviour {
 
 		// After a scene reload, the destroyed previous controller compares equal to null, so the
 		// new one takes over here.
-		if (instant == null) {
-			instant = this;
+		if (instance == null) {
+			instance = this;
 		}
 
 		for (int i = 0; i < gameComponent.Length; i++) {

@@ -27,7 +27,7 @@ public class NextLevelInterstitialAdScript : MonoBehaviour {
 	{
 		if (isLevelCompleted) {
 			isLevelCompleted = false;
-			GamePlayController.instant.GoToNextLevel ();
+			GamePlayController.instance.GoToNextLevel ();
 		}
 	}
 }

@@ -266,13 +266,13 @@ public class GameTests : IDisposable {
 		PlayerPrefs.SetInt ("OpenLevel", 2);
 		ChooseLevel (2);
 		Run ("click TapToStart", "hit Bird1 Bird2");
-		Assert.Equal (0, GamePlayController.instant.diedBirds);
+		Assert.Equal (0, GamePlayController.instance.diedBirds);
 		Run ("hit Bird1 Ball");
 		Assert.True (Get<Rigidbody2D> ("Bird1").velocity.x > 0);
 		Run ("drag Ball -9 1", "hit Bird2 Ball");
 		Assert.True (Get<Rigidbody2D> ("Bird2").velocity.x > 0);
 		Run ("hit Ball Bird1");
-		Assert.Equal (2, GamePlayController.instant.diedBirds);
+		Assert.Equal (2, GamePlayController.instance.diedBirds);
 	}
 
 	// Job 13
@@ -353,7 +353,7 @@ public class GameTests : IDisposable {
 	{
 		Run ("click Start", "wait 0.1");
 		PlayerPrefs.SetInt ("Level", level);
-		GamePlayController.instant.GoToNextLevel ();
+		GamePlayController.instance.GoToNextLevel ();
 		Run ("wait 0.1");
 		Assert.Equal (scene, Application.loadedLevelName);
 		Assert.Equal (new[] { next, ball }, new[] { "Level", "Ball" }.Select (PlayerPrefs.GetInt));
