@@ -509,13 +509,11 @@ public class GameMenuController : MonoBehaviour
 
     void LoadImage()
     {
-        byte[] fileData;
-        fileData = File.ReadAllBytes(Application.persistentDataPath + "/MyGameScreenShort/BirdDiedScreenShot.png");
+        byte[] fileData = File.ReadAllBytes(Application.persistentDataPath + "/MyGameScreenShort/BirdDiedScreenShot.png");
         Texture2D tex = new Texture2D(500, 500, TextureFormat.RGB24, false);
-        RectOffset border = new RectOffset(5, 5, 5, 5);
         tex.filterMode = FilterMode.Trilinear;
         tex.LoadImage(fileData);
-        Sprite thumbnail = Sprite.Create(tex as Texture2D, new Rect(0, 0, 600, 300), new Vector2(0.5f, 0.0f), 2.0f);
+        Sprite thumbnail = Sprite.Create(tex, new Rect(0, 0, 600, 300), new Vector2(0.5f, 0.0f), 2.0f);
     }
 
     #region SlideMainMenu

@@ -394,7 +394,7 @@ namespace UnityEngine {
 		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => new Sprite { name = texture.name };
 	}
 
-	// Texture2D, Rect, RectOffset, TextureFormat and FilterMode are here only so that GameMenuController.LoadImage,
+	// Texture2D, Rect, TextureFormat and FilterMode are here only so that GameMenuController.LoadImage,
 	// which nothing calls, compiles.
 	public class Texture2D : Object {
 		public FilterMode filterMode;
@@ -410,12 +410,6 @@ namespace UnityEngine {
 
 	public struct Rect {
 		public Rect (float x, float y, float width, float height)
-		{
-		}
-	}
-
-	public class RectOffset {
-		public RectOffset (int left, int right, int top, int bottom)
 		{
 		}
 	}
