@@ -390,17 +390,16 @@ public class GameMenuController : MonoBehaviour
                     for (int n = 0; n < 3; n++)
                     {
                         // Each entry is assumed to hold at least three star images.
-                        Image[] tempImage = alListRateArray[i];
                         // A star is lit when its position, 1 to 3, is at or below the stored
                         // count. For example, a stored 2 lights the first two stars and dims the
                         // third.
                         if (n + 1 <= PlayerPrefs.GetInt(""+(i+1)))
                         {
-                            tempImage[n].sprite = Rate;
+                            alListRateArray[i][n].sprite = Rate;
                         }
                         else
                         {
-                            tempImage[n].sprite = unRate;
+                            alListRateArray[i][n].sprite = unRate;
                         }
                     }                
             }
