@@ -61,7 +61,7 @@ public class GamePlayController : MonoBehaviour {
 		}
 		// Shows Ball + 1 images. For example, Ball 3 shows 4 images, so BallImages needs at least
 		// Ball + 1 entries.
-		for (int i = 0; i < PlayerPrefs.GetInt ("Ball") + 2 - 1; i++) {
+		for (int i = 0; i < PlayerPrefs.GetInt ("Ball") + 1; i++) {
 			BallImages [i].gameObject.SetActive (true);
 		}
 
