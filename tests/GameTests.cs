@@ -9,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>
-/// The design's 17 jobs, each started from the example's scenes with typed commands, then the rules they rest on.
+/// The menu and the levels, each played from the example's scenes with typed commands, then the rules they rest on.
 /// </summary>
 public class GameTests : IDisposable {
 
@@ -48,7 +48,6 @@ public class GameTests : IDisposable {
 
 	static void Throw () => Run ("drag Ball -8 1", "wait 1.1");
 
-	// Job 1
 	[Fact]
 	public void FirstRunWritesTheDefaultsAndTheIntroComesInOneSecondApart ()
 	{
@@ -87,7 +86,6 @@ public class GameTests : IDisposable {
 		Assert.False (Get<AudioSource> ("MenuMusic").isPlaying);
 	}
 
-	// Job 2
 	[Fact]
 	public void PlayOpensTheLevelMenuAtItsStartAndBackOrEscapeReturns ()
 	{
@@ -106,7 +104,6 @@ public class GameTests : IDisposable {
 		Assert.False (Active ("LevelPanel") || Active ("ExitPanelBG"));
 	}
 
-	// Job 3, and level to scene and Ball in the level menu
 	[Theory]
 	[InlineData (1, "Level1", 1)]
 	[InlineData (5, "Level1", 5)]
@@ -132,7 +129,6 @@ public class GameTests : IDisposable {
 		Assert.Equal ("Level1", Application.loadedLevelName);
 	}
 
-	// Job 4
 	[Fact]
 	public void EscapeOpensTheExitDialogExceptOverTheSettings ()
 	{
@@ -147,7 +143,6 @@ public class GameTests : IDisposable {
 		Assert.True (Engine.quit);
 	}
 
-	// Job 5
 	[Fact]
 	public void TheSettingsDialogOpensAndCloses ()
 	{
@@ -158,7 +153,6 @@ public class GameTests : IDisposable {
 		Assert.False (Active ("SettingPanelBG"));
 	}
 
-	// Job 6
 	[Fact]
 	public void MusicOnOffChangesTheSpriteTheSettingAndTheMusicTogether ()
 	{
@@ -172,7 +166,6 @@ public class GameTests : IDisposable {
 		Assert.True (Get<AudioSource> ("MenuMusic").isPlaying);
 	}
 
-	// Job 7
 	[Fact]
 	public void ShareHandsASendIntentWithTheLinkToTheActivity ()
 	{
@@ -192,7 +185,6 @@ public class GameTests : IDisposable {
 		Assert.Contains ("ACTION_SEND", GUIUtility.systemCopyBuffer);
 	}
 
-	// Job 8
 	[Fact]
 	public void StartLoadsLevel6 ()
 	{
@@ -200,7 +192,6 @@ public class GameTests : IDisposable {
 		Assert.Equal ("Level6", Application.loadedLevelName);
 	}
 
-	// Job 9
 	[Fact]
 	public void ALevelStartsWithTheStageHiddenAndBallPlusOneBallImages ()
 	{
@@ -212,7 +203,7 @@ public class GameTests : IDisposable {
 		Assert.True (Active ("TapToStart"));
 	}
 
-	// Jobs 9 and 10 on Level13: the one-second preview, and every bird with isAbove12Levels
+	// On Level13: the one-second preview, and every bird with isAbove12Levels
 	[Fact]
 	public void Level13PlaysOneSecondThenFreezesAndShowsEveryBirdOnTap ()
 	{
@@ -228,7 +219,6 @@ public class GameTests : IDisposable {
 		Assert.False (Active ("Stage2"));
 	}
 
-	// Job 10
 	[Fact]
 	public void TapToStartShowsBallStagesTheCatapultBirdsAndBands ()
 	{
@@ -241,7 +231,6 @@ public class GameTests : IDisposable {
 		Assert.Equal (1, Time.timeScale);
 	}
 
-	// Job 11
 	[Fact]
 	public void ADragWithinTheStretchThrowsTheBallOnceAndItComesBack ()
 	{
@@ -259,7 +248,6 @@ public class GameTests : IDisposable {
 		Assert.True (ball.isKinematic);
 	}
 
-	// Job 12
 	[Fact]
 	public void ABirdHitByTheBombIsPushedAwayAndCountsOnce ()
 	{
@@ -275,7 +263,6 @@ public class GameTests : IDisposable {
 		Assert.Equal (2, GamePlayController.instance.diedBirds);
 	}
 
-	// Job 13
 	[Fact]
 	public void ClearingLevel1WithOneThrowGivesThreeStarsAndFreezes ()
 	{
@@ -325,7 +312,6 @@ public class GameTests : IDisposable {
 		Assert.False (Get<Button> ("NextOrRestart").interactable);
 	}
 
-	// Jobs 14 and 15
 	[Fact]
 	public void NextPlaysLevel2AndHomeShowsBothRatings ()
 	{
@@ -359,7 +345,6 @@ public class GameTests : IDisposable {
 		Assert.Equal (new[] { next, ball }, new[] { "Level", "Ball" }.Select (PlayerPrefs.GetInt));
 	}
 
-	// Job 16
 	[Fact]
 	public void MusicAndTheBannerFollowTheScene ()
 	{
@@ -377,7 +362,6 @@ public class GameTests : IDisposable {
 		Assert.Equal (new[] { 1, 1, 1 }, new[] { "MenuMusic", "BannerAd", "LevelMusic" }.Select (n => Engine.liveObjects.Count (o => o.name == n)));
 	}
 
-	// Job 17
 	[Fact]
 	public void TheCameraFollowsTheBallAndStopsAtFarLeft ()
 	{
